@@ -1,0 +1,14 @@
+using SysaTro.Lib.Module.Abstractions;
+using Microsoft.Extensions.Configuration;
+using Microsoft.Extensions.DependencyInjection;
+
+namespace SysaTro.Module.Wms.Infrastructure
+{
+    public class Module : IModule
+    {
+        public void AddDependencies(IConfiguration configuration, IServiceCollection services)
+        {
+
+        }
+    }
+}

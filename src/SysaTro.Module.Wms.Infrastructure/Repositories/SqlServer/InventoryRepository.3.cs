@@ -1,0 +1,10 @@
+#nullable enable
+using SysaTro.Lib.Data.Core;
+using SysaTro.Module.Wms.Domain.Inventory;
+
+namespace SysaTro.Module.Wms.Infrastructure.Repositories.SqlServer
+{
+    public partial class InventoryRepository : RepositoryAbstract<InventoryEntity>, IInventoryRepository
+    {
+    }
+}

@@ -1,0 +1,71 @@
+using SysaTro.Module.Cms.Domain.Account;
+using SysaTro.Module.Wms.Domain.LogisticsTask;
+using System.Threading.Tasks;
+using SysaTro.Lib.Data.Abstractions;
+using SysaTro.Lib.Data.Core;
+using System.Collections.Generic;
+using SysaTro.Module.Wms.Domain.Palletize;
+using SysaTro.Module.Wms.Domain.Palletize.Models;
+using SysaTro.Lib.Data.Query;
+using System;
+using System.Linq;
+using SysaTro.Lib.Data.Abstractions.SqlQueryable;
+using SysaTro.Module.Wms.Domain.ReceiptOrder;
+
+namespace SysaTro.Module.Wms.Infrastructure.Repositories.SqlServer {
+
+    public class PalletizeRepository : RepositoryAbstract<PalletizeEntity>, IPalletizeRepository
+    {
+        public PalletizeRepository(IDbContext context) : base(context)
+        {
+        }
+
+        public async Task<IList<PalletizeEntity>> Query(PalletizeQueryModel model) {
+            var paging = model.Paging();
+            var s = Db.Find(true);
+
+            s.WhereNotNull(model.Id, m => m.Id == model.Id);
+            s.WhereNotNull(model.StartDate, m => m.CreatedTime >= model.StartDate.Value.Date);
+            s.WhereNotNull(model.EndDate, m => m.CreatedTime < model.EndDate.Value.AddDays(1).Date);
+            s.WhereNotNull(model.ReceiptKey, m => m.ReceiptKey == model.ReceiptKey);
+            s.WhereNotNull(model.PalletizeKey, m => m.PalletizeKey == model.PalletizeKey);
+            s.WhereNotNull(model.Lpn, m => m.Lpn == model.Lpn);
+            s.WhereNotNull(model.Enabled, m => m.Enabled == model.Enabled);
+            s.WhereNotNull(model.ParentId, m => m.ParentId == model.ParentId);
+            s.WhereNotNull(model.QuestFlag, m => m.QuestFlag == model.QuestFlag);
+            s.WhereNotNull(model.StorageFlag, m => m.StorageFlag == model.StorageFlag);
+            s.WhereNotNull(model.CrossFlag, m => m.CrossFlag == model.CrossFlag);
+            s.WhereNotNull(model.Lottable03, m => m.Lottable03 == model.Lottable03);
+            s.WhereNotNull(model.Lottable04, m => m.Lottable04 == model.Lottable04);
+            s.WhereNotNull(model.Executer, m => m.Executer == model.Executer);
+
+            var result = s.LeftJoin<AccountEntity>((t1, t2) => t1.CreatedBy == t2.Id);
+
+            if (!paging.OrderBy.Any()) {
+                result.OrderByDescending((t1, t2) => t1.Id);
+            }
+
+            result.Select((t1, t2) => new {
+                t1,
+                Creator = t2.Name
+            });
+
+            var plt = await result.PaginationAsync(paging);
+
+            model.TotalCount = paging.TotalCount;
+            return plt;
+        }
+
+
+
+        public Task<bool> ExistsChild(long id) {
+
+            return Db.Find(m => m.Id == id, true)
+                .InnerJoin<LogisticsTaskEntity>((x, y) => x.ReceiptKey == y.SourceOrder &&
+                  (y.LogisticsStatus == LogisticsStatusEnum.上架待执行 || y.LogisticsStatus == LogisticsStatusEnum.组盘待提交 || y.LogisticsStatus == LogisticsStatusEnum.跨仓终点上架)
+                 , null, true)
+                .ExistsAsync();
+
+        }
+    }
+}
