@@ -8,7 +8,7 @@ namespace SysaTro.Module.Wms.Infrastructure
     {
         public void AddDependencies(IConfiguration configuration, IServiceCollection services)
         {
-
+            services.AddSingleton(configuration.GetSection("Wms").Get<WmsConfig>() ?? new WmsConfig());
         }
     }
 }

@@ -119,9 +119,9 @@ namespace SysaTro.Module.Wms.Infrastructure.Repositories.SqlServer
                  .WhereNotNull(model.Sku, (t1, t2, t3) => t2.Sku.Contains(model.Sku))
                  .Select((t1, t2, t3) => new
                  {
-                     t1,
                      t2,
                      t3,
+                     t1,
                      DetailId = t2.Id,
                      DetaliStorerKey = t2.StorerKey,
                      DetailRemarks = t2.Remarks,
@@ -158,8 +158,8 @@ namespace SysaTro.Module.Wms.Infrastructure.Repositories.SqlServer
         {
             return Db.Find(m => m.Id == id, true)
                 .InnerJoin<LogisticsTaskEntity>((x, y) => x.ReceiptKey == y.SourceOrder
-                && (y.LogisticsStatus == LogisticsStatus.Unfinished || y.LogisticsStatus == LogisticsStatus.Waiting_For_Execution
-                || y.LogisticsStatus == LogisticsStatus.Executing))
+                && (y.LogisticsStatus == LogisticsTaskStatus.Unfinished || y.LogisticsStatus == LogisticsTaskStatus.Waiting_For_Execution
+                || y.LogisticsStatus == LogisticsTaskStatus.Executing))
                 .ExistsAsync();
         }
         #endregion

@@ -207,9 +207,9 @@ namespace SysaTro.Module.Wms.Infrastructure.Repositories.SqlServer
         {
             return Db.Find(m => m.Id == id, true)
                 .InnerJoin<LogisticsTaskEntity>((x, y) => x.ShipmentKey == y.SourceOrder &&
-                    (y.LogisticsStatus == EnumLogisticsTaskStatus.新建 ||
-                     y.LogisticsStatus == EnumLogisticsTaskStatus.执行中 ||
-                     y.LogisticsStatus == EnumLogisticsTaskStatus.已完成))
+                    (y.LogisticsStatus == LogisticsTaskStatus.新建 ||
+                     y.LogisticsStatus == LogisticsTaskStatus.执行中 ||
+                     y.LogisticsStatus == LogisticsTaskStatus.已完成))
                 .ExistsAsync();
         }
     }

@@ -16,7 +16,11 @@ namespace SysaTro.Module.Wms.Infrastructure
     {
         public void Configure(IServiceCollection services, IModuleCollection modules, IHostEnvironment env, IConfiguration cfg)
         {
-
+            services.AddSingleton<IDbContext>(sp => new WmsDbContext(new DbContextOptions { ConnectionString = cfg.GetConnectionString("Wms") }));
+            foreach (var repository in typeof(WmsDbContext).Assembly.GetTypes().Where(t => t.IsClass && !t.IsAbstract && t.Name.EndsWith("Repository")))
+            {
+                services.AddSingleton(repository.GetInterface("I" + repository.Name), repository);
+            }
         }
     }
 }

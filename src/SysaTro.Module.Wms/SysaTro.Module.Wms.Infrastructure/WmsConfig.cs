@@ -213,7 +213,7 @@ namespace SysaTro.Module.Wms.Infrastructure
         /// <summary>
         /// 当前站点类型
         /// </summary>
-        public StationType StationType { get; set; } = StationType.WorkStation;
+        public StationType StationType { get; set; } = StationType.Station;
     }
 
 }

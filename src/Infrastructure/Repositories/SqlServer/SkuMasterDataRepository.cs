@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using SysaTro.Lib.Data.Abstractions.Extensions;
 using SysaTro.Lib.Data.Abstractions.Pagination;
 using SysaTro.Lib.Data.Core;
 using SysaTro.Lib.Data.Query;

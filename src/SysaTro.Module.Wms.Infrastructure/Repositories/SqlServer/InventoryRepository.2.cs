@@ -32,8 +32,8 @@ namespace SysaTro.Module.Wms.Infrastructure.Repositories.SqlServer
                        .LeftJoin<AreaEntity>((t1, t2, t3, t4) => t1.AreaId == t4.Id)
                        .LeftJoin<WarehouseEntity>((t1, t2, t3, t4, t5) => t1.WhseId == t5.Id);
                 joinQuery.WhereIf(model.AppendAllocate,
-                       (t1, t2, t3, t4, t5) => t2.TakeUpType == TakeUpTypeEnum.Single || t2.TakeUpType == TakeUpTypeEnum.Appending,
-                       (t1, t2, t3, t4, t5) => t2.TakeUpType == TakeUpTypeEnum.Single);
+                       (t1, t2, t3, t4, t5) => t2.TakeUpType == TakeUpType.Single || t2.TakeUpType == TakeUpType.Appending,
+                       (t1, t2, t3, t4, t5) => t2.TakeUpType == TakeUpType.Single);
                 joinQuery.OrderByDescending((t1, t2, t3, t4, t5) => new { t2.InsideOrOutside })
                        .OrderBy((t1, t2, t3, t4, t5) => new { t1.Lottable02 });
                 joinQuery.Select((t1, t2, t3, t4, t5) => new

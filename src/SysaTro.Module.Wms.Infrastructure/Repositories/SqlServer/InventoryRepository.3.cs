@@ -6,5 +6,8 @@ namespace SysaTro.Module.Wms.Infrastructure.Repositories.SqlServer
 {
     public partial class InventoryRepository : RepositoryAbstract<InventoryEntity>, IInventoryRepository
     {
+        public InventoryRepository(SysaTro.Lib.Data.Abstractions.IDbContext context) : base(context)
+        {
+        }
     }
 }

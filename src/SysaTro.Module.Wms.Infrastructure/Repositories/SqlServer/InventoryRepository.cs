@@ -3,15 +3,10 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using SysaTro.Lib.Data.Core;
 
-using SysaTro.Lib.Data.Abstractions.Enums;
 
-using SysaTro.Lib.Data.Provider.Enums;
 using SysaTro.Lib.Data.Abstractions.SqlQueryable;
 
-using SysaTro.Lib.Data.Extensions;
 
-using SysaTro.Module.Common.Domain.Entities;
-using SysaTro.Module.Cms.Domain.Entities;
 using SysaTro.Module.Wms.Domain.Area;
 using SysaTro.Module.Wms.Domain.Inventory;
 using SysaTro.Module.Wms.Domain.Location;

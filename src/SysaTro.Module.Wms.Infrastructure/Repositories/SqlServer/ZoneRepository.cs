@@ -2,7 +2,6 @@ using SysaTro.Lib.Data.Abstractions;
 using SysaTro.Lib.Data.Core;
 using SysaTro.Lib.Data.Query;
 using SysaTro.Module.Cms.Domain.Account;
-using SysaTro.Module.Common.Utils;
 using SysaTro.Module.Wms.Domain.Area;
 using SysaTro.Module.Wms.Domain.Location;
 using SysaTro.Module.Wms.Domain.Warehouse;

@@ -7,7 +7,6 @@ namespace SysaTro.Module.Wms.Infrastructure.Repositories.SqlServer
     using SysaTro.Lib.Data.Abstractions;
     using SysaTro.Lib.Data.Abstractions.Pagination;
     using SysaTro.Lib.Data.Core;
-    using SysaTro.Lib.Data.Core.Extension;
     using SysaTro.Lib.Data.Query;
     using SysaTro.Module.Cms.Domain.Account;
     using SysaTro.Module.Common.Domain.DictItem;

@@ -10,7 +10,6 @@ using SysaTro.Lib.Data.Query;
 using System;
 using System.Linq;
 using SysaTro.Lib.Data.Abstractions.SqlQueryable;
-using SysaTro.Module.Wms.Domain.ReceiptOrder;
 
 namespace SysaTro.Module.Wms.Infrastructure.Repositories.SqlServer {
 
@@ -62,7 +61,7 @@ namespace SysaTro.Module.Wms.Infrastructure.Repositories.SqlServer {
 
             return Db.Find(m => m.Id == id, true)
                 .InnerJoin<LogisticsTaskEntity>((x, y) => x.ReceiptKey == y.SourceOrder &&
-                  (y.LogisticsStatus == LogisticsStatusEnum.上架待执行 || y.LogisticsStatus == LogisticsStatusEnum.组盘待提交 || y.LogisticsStatus == LogisticsStatusEnum.跨仓终点上架)
+                  (y.LogisticsStatus == LogisticsTaskStatus.上架待执行 || y.LogisticsStatus == LogisticsTaskStatus.组盘待提交 || y.LogisticsStatus == LogisticsTaskStatus.跨仓终点上架)
                  , null, true)
                 .ExistsAsync();
 
