@@ -215,20 +215,25 @@ namespace SysaTro.Lib.Data.Abstractions.SqlQueryable
                 paging.TotalCount = rows.Count;
                 result = result.Skip((paging.Index - 1) * paging.Size).Take(paging.Size);
             }
-            return result.Select(Shape<T>).ToList();
+            return result.Select(Shaper<T>()).ToList();
         }
 
         /// <summary>
         /// The Select shapes the root entity: a member holding an entity copies its properties, later
         /// members over earlier ones; any other member sets the property of the same name.
         /// </summary>
-        private T Shape<T>(object[] row)
+        private Func<object[], T> Shaper<T>()
         {
             if (!(_select?.Body is NewExpression select))
-                return (T)row[0];
-            var values = (object[])Compile(Expression.Lambda(
+                return row => (T)row[0];
+            var selector = Compile(Expression.Lambda(
                 Expression.NewArrayInit(typeof(object), select.Arguments.Select(argument => Expression.Convert(argument, typeof(object)))),
-                _select.Parameters))(row);
+                _select.Parameters));
+            return row => Shape<T>(select, (object[])selector(row));
+        }
+
+        private static T Shape<T>(NewExpression select, object[] values)
+        {
             var result = Activator.CreateInstance<T>();
             for (var i = 0; i < values.Length; i++)
             {
