@@ -1,7 +1,8 @@
 // Replacement for the SysaTro framework (SysaTro.Lib.Data.Abstractions.SqlQueryable): the query the
 // repositories build. Every call adds to one shared QueryBody and returns it; a join returns a wider
 // view of the same body. Rows come from SQLite; joins, filters, order, paging and the Select's
-// shaping of the root entity run here.
+// shaping of the root entity run here. As SQL Server and Dapper do: a comparison that reads a NULL is not
+// true, text compares ignore case, and a null in the Select leaves the property as an earlier member set it.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -220,15 +221,13 @@ namespace SysaTro.Lib.Data.Abstractions.SqlQueryable
 
         /// <summary>
         /// The Select shapes the root entity: a member holding an entity copies its properties, later
-        /// members over earlier ones; any other member sets the property of the same name.
+        /// non-null values over earlier ones; any other member sets the property of the same name.
         /// </summary>
         private Func<object[], T> Shaper<T>()
         {
             if (!(_select?.Body is NewExpression select))
                 return row => (T)row[0];
-            var selector = Compile(Expression.Lambda(
-                Expression.NewArrayInit(typeof(object), select.Arguments.Select(argument => Expression.Convert(argument, typeof(object)))),
-                _select.Parameters));
+            var selector = Bind(_select, Expression.NewArrayInit(typeof(object), select.Arguments.Select(new NullSafe().Value)));
             return row => Shape<T>(select, (object[])selector(row));
         }
 
@@ -237,10 +236,12 @@ namespace SysaTro.Lib.Data.Abstractions.SqlQueryable
             var result = Activator.CreateInstance<T>();
             for (var i = 0; i < values.Length; i++)
             {
+                if (values[i] == null)
+                    continue;
                 if (!(select.Arguments[i] is ParameterExpression))
                     Assign(result, select.Members[i].Name, values[i]);
-                else if (values[i] != null)
-                    foreach (var property in values[i].GetType().GetProperties().Where(p => p.CanRead))
+                else
+                    foreach (var property in values[i].GetType().GetProperties().Where(p => p.CanRead && p.GetValue(values[i]) != null))
                         Assign(result, property.Name, property.GetValue(values[i]));
             }
             return result;
@@ -274,10 +275,11 @@ namespace SysaTro.Lib.Data.Abstractions.SqlQueryable
         /// Compiles a lambda over the row's entities; reading a member of a missing (null) entity gives
         /// the member's default instead of throwing.
         /// </summary>
-        private static Func<object[], object> Compile(LambdaExpression lambda)
+        private static Func<object[], object> Compile(LambdaExpression lambda) => Bind(lambda, new NullSafe().Visit(lambda.Body));
+
+        private static Func<object[], object> Bind(LambdaExpression lambda, Expression body)
         {
             var row = Expression.Parameter(typeof(object[]), "row");
-            var body = new NullSafe().Visit(lambda.Body);
             for (var i = 0; i < lambda.Parameters.Count; i++)
                 body = new Replace(lambda.Parameters[i], Expression.Convert(Expression.ArrayIndex(row, Expression.Constant(i)), lambda.Parameters[i].Type)).Visit(body);
             return Expression.Lambda<Func<object[], object>>(Expression.Convert(body, typeof(object)), row).Compile();
@@ -285,17 +287,75 @@ namespace SysaTro.Lib.Data.Abstractions.SqlQueryable
 
         private class NullSafe : ExpressionVisitor
         {
+            private static readonly ExpressionType[] Comparisons = { ExpressionType.Equal, ExpressionType.NotEqual, ExpressionType.LessThan, ExpressionType.LessThanOrEqual, ExpressionType.GreaterThan, ExpressionType.GreaterThanOrEqual };
+
             protected override Expression VisitMember(MemberExpression node) =>
                 node.Expression is ParameterExpression entity ? Guard(entity, node) : base.VisitMember(node);
+
+            /// <summary>A comparison that reads a NULL is not true, one with the literal null is IS (NOT) NULL; text ignores case.</summary>
+            protected override Expression VisitBinary(BinaryExpression node)
+            {
+                if (!Comparisons.Contains(node.NodeType))
+                    return base.VisitBinary(node);
+                if (IsNullLiteral(node.Left) || IsNullLiteral(node.Right))
+                {
+                    var isNull = IsNull(IsNullLiteral(node.Left) ? node.Right : node.Left);
+                    return node.NodeType == ExpressionType.Equal ? isNull : Expression.Not(isNull);
+                }
+                var (left, right) = (Visit(node.Left), Visit(node.Right));
+                Expression compare = node.Update(left, node.Conversion, right);
+                if (left.Type == typeof(string) && right.Type == typeof(string) && node.NodeType is ExpressionType.Equal or ExpressionType.NotEqual)
+                {
+                    compare = Expression.Call(typeof(string).GetMethod(nameof(string.Equals), new[] { typeof(string), typeof(string), typeof(StringComparison) }), left, right, Expression.Constant(StringComparison.OrdinalIgnoreCase));
+                    compare = node.NodeType == ExpressionType.Equal ? compare : Expression.Not(compare);
+                }
+                return Expression.AndAlso(Expression.Not(Expression.OrElse(IsNull(node.Left), IsNull(node.Right))), compare);
+            }
 
             protected override Expression VisitMethodCall(MethodCallExpression node)
             {
                 var call = (MethodCallExpression)base.VisitMethodCall(node);
+                if (call.Method.DeclaringType == typeof(string) && call.Arguments.Count == 1 && call.Arguments[0].Type == typeof(string)
+                    && call.Method.Name is nameof(string.Contains) or nameof(string.StartsWith) or nameof(string.EndsWith))
+                    call = Expression.Call(call.Object, typeof(string).GetMethod(call.Method.Name, new[] { typeof(string), typeof(StringComparison) }), call.Arguments[0], Expression.Constant(StringComparison.OrdinalIgnoreCase));
                 return call.Object != null && !call.Object.Type.IsValueType && !(call.Object is ConstantExpression) ? Guard(call.Object, call) : call;
             }
 
+            /// <summary>The operand's value, null where it reads a NULL (a null value, or a member of a missing entity).</summary>
+            internal Expression Value(Expression operand) =>
+                Expression.Condition(IsNull(operand), Expression.Constant(null), Expression.Convert(Visit(operand), typeof(object)));
+
+            private Expression IsNull(Expression operand)
+            {
+                Expression isNull = operand.Type.IsValueType && Nullable.GetUnderlyingType(operand.Type) == null
+                    ? Expression.Constant(false)
+                    : Expression.ReferenceEqual(Expression.Convert(Visit(operand), typeof(object)), Expression.Constant(null));
+                return new Entities().Read(operand).Aggregate(isNull, (test, entity) => Expression.OrElse(Expression.ReferenceEqual(entity, Expression.Constant(null)), test));
+            }
+
+            private static bool IsNullLiteral(Expression operand) =>
+                (operand is UnaryExpression { NodeType: ExpressionType.Convert } convert ? convert.Operand : operand) is ConstantExpression { Value: null };
+
             private static Expression Guard(Expression instance, Expression access) =>
                 Expression.Condition(Expression.ReferenceEqual(instance, Expression.Constant(null)), Expression.Default(access.Type), access);
+        }
+
+        /// <summary>The entities an expression reads.</summary>
+        private class Entities : ExpressionVisitor
+        {
+            private readonly HashSet<ParameterExpression> _read = new HashSet<ParameterExpression>();
+
+            internal IEnumerable<ParameterExpression> Read(Expression expression)
+            {
+                Visit(expression);
+                return _read;
+            }
+
+            protected override Expression VisitParameter(ParameterExpression node)
+            {
+                _read.Add(node);
+                return node;
+            }
         }
 
         private class Replace(ParameterExpression parameter, Expression with) : ExpressionVisitor

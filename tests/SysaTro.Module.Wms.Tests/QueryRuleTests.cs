@@ -3,6 +3,12 @@ using System.Linq;
 using System.Threading.Tasks;
 using SysaTro.Lib.Data.Abstractions.Pagination;
 using SysaTro.Module.Wms.Domain.Area;
+using SysaTro.Module.Wms.Domain.Location;
+using SysaTro.Module.Wms.Domain.Picking;
+using SysaTro.Module.Wms.Domain.Picking.Models;
+using SysaTro.Module.Wms.Domain.Receipt;
+using SysaTro.Module.Wms.Domain.Receipt.Models;
+using SysaTro.Module.Wms.Domain.SpecialStorage;
 using SysaTro.Module.Wms.Domain.Zone;
 using SysaTro.Module.Wms.Domain.Zone.Models;
 using Xunit;
@@ -55,6 +61,36 @@ namespace SysaTro.Module.Wms.Tests
             Assert.Equal(new[] { "C", "B" }, (await zones.Query(byCode)).Select(z => z.ZoneCode));
             byCode.PageIndex = 3;
             Assert.Equal(new[] { "A" }, (await zones.Query(byCode)).Select(z => z.ZoneCode));
+        }
+
+        [Fact]
+        public async Task Comparisons_ANullIsNeitherEqualNorUnequalAndTextIgnoresCase()
+        {
+            var wms = new Wms();
+            var noFlag = await wms.Add(new SpecialStorageEntity());
+            var cold = await wms.Add(new SpecialStorageEntity { SpecialFlag = "cold" });
+            await wms.Add(new LocationEntity());
+            await wms.Add(new LocationEntity { SpecialFlag = "COLD" });
+            var storages = wms.Get<ISpecialStorageRepository>();
+            Assert.False(await storages.ExistsChild(noFlag.Id));
+            Assert.True(await storages.ExistsChild(cold.Id));
+
+            await wms.Add(new ReceiptEntity { ReceiptKey = "R1" });
+            await wms.Add(new ReceiptEntity { ReceiptKey = "R2", MakerName = "Clerk" });
+            await wms.Add(new ReceiptEntity { ReceiptKey = "R3", MakerName = "system" });
+            Assert.Equal("R2", Assert.Single(await wms.Get<IReceiptRepository>().Query(new ReceiptQueryModel { HideSystem = true })).ReceiptKey);
+
+            var zones = await Zones("A", "B");
+            Assert.Equal("B", Assert.Single(await zones.Query(new ZoneQueryModel { ZoneCode = "b" })).ZoneCode);
+        }
+
+        [Fact]
+        public async Task Select_ANullLeavesTheValueAnEarlierMemberSet()
+        {
+            var wms = new Wms();
+            await wms.Add(new PickingEntity { PickingKey = "P1", ShipmentKey = "S1", ParentId = 99 });
+
+            Assert.Equal("S1", Assert.Single(await wms.Get<IPickingRepository>().Query(new PickingQueryModel())).ShipmentKey);
         }
 
         [Fact]
