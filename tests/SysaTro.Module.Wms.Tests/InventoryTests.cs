@@ -171,7 +171,7 @@ namespace SysaTro.Module.Wms.Tests
             var stocktake = Assert.Single(await repository.Query(new StocktakeQueryModel { ExLocationCode = "L-01" }));
             Assert.Equal(("ST1", "admin", "Cycle", "Rack", "L-01"), (stocktake.StockTakeKey, stocktake.Creator, stocktake.StockTakeTypeDesc, stocktake.ExAreaName, stocktake.ExLocationCode));
             var task = Assert.Single(await repository.StockTakeTaskList(new StocktakeQueryModel { StockTakeStatus = 1 }));
-            Assert.Equal(("ST1", "LPN1", "Cycle", "L-01"), (task.StockTakeKey, task.Lpn, task.StockTakeTypeDesc, task.ExLocationCode));
+            Assert.Equal(("ST1", "admin", "LPN1", "Cycle", "L-01"), (task.StockTakeKey, task.Creator, task.Lpn, task.StockTakeTypeDesc, task.ExLocationCode));
         }
 
         [Fact]

@@ -61,6 +61,8 @@ namespace SysaTro.Module.Wms.Tests
             Assert.Equal((r1.Id, d1.Id, "S1", "S9", "fragile", "Dock"), (task.Id, task.DetailId, task.StorerKey, task.DetaliStorerKey, task.DetailRemarks, task.AreaName));
             Assert.Empty(await repository.PalletizeTaskList(new ReceiptQueryModel { Sku = "SKU-9" }));
 
+            var withLines = repository.QueryByKey("R1");
+            Assert.Equal((r1.Id, "S1"), (withLines.Id, withLines.StorerKey));
             Assert.Equal(r2.Id, repository.QueryByKey("R2").Id);
             Assert.Null(repository.QueryByKey("R9"));
             Assert.Equal("R2", Assert.Single(await repository.QueryByReceiptStatus((int)ReceiptStatus.Finished)).ReceiptKey);

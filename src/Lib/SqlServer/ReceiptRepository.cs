@@ -138,7 +138,7 @@ namespace SysaTro.Module.Wms.Infrastructure.Repositories.SqlServer
         #region 特定Repository方法
         public ReceiptEntity QueryByKey(string key)
         {
-            return Db.Find(true).LeftJoin<ReceiptDetailEntity>((t1, t2) => t1.ReceiptKey == t2.ReceiptKey).WhereNotNull(key, (t1, t2) => t1.ReceiptKey == key).Select((t1, t2) => new { t1, t2 }).First();
+            return Db.Find(true).LeftJoin<ReceiptDetailEntity>((t1, t2) => t1.ReceiptKey == t2.ReceiptKey).WhereNotNull(key, (t1, t2) => t1.ReceiptKey == key).Select((t1, t2) => new { t2, t1 }).First();
         }
 
         /// <summary>

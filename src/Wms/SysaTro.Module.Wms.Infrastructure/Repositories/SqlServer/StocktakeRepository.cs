@@ -66,15 +66,16 @@ namespace SysaTro.Module.Wms.Infrastructure.Repositories.SqlServer
                 .LeftJoin<DictItemEntity>((t1, t2) => t1.StockTakeType == t2.Value && t2.GroupCode == "Wms" && t2.DictCode == "StockTakeType")
                 .LeftJoin<AreaEntity>((t1, t2, t3) => t1.AreaId == t3.Id)
                 .LeftJoin<WarehouseEntity>((t1, t2, t3, t4) => t1.WhseId == t4.Id)
-                .LeftJoin<LocationEntity>((t1, t2, t3, t4, t5) => t1.InventoryLocId == t5.Id);
-            data.WhereNotNull(model.ExLocationCode, (t1, t2, t3, t4, t5) => t5.LocationCode == model.ExLocationCode);
+                .LeftJoin<LocationEntity>((t1, t2, t3, t4, t5) => t1.InventoryLocId == t5.Id)
+                .LeftJoin<AccountEntity>((t1, t2, t3, t4, t5, t6) => t1.CreatedBy == t6.Id);
+            data.WhereNotNull(model.ExLocationCode, (t1, t2, t3, t4, t5, t6) => t5.LocationCode == model.ExLocationCode);
 
             if (!paging.OrderBy.Any())
             {
-                data.OrderByDescending((t1, t2, t3, t4, t5) => t1.Id);
+                data.OrderByDescending((t1, t2, t3, t4, t5, t6) => t1.Id);
             }
 
-            data.Select((t1, t2, t3, t4, t5) => new { t1, Creator = t2.Name, t5.Lpn, StockTakeTypeDesc = t2.Name, ExAreaName = t3.AreaName, ExWhsName = t4.WhsName, ExLocationCode = t5.LocationCode });
+            data.Select((t1, t2, t3, t4, t5, t6) => new { t1, Creator = t6.Name, t5.Lpn, StockTakeTypeDesc = t2.Name, ExAreaName = t3.AreaName, ExWhsName = t4.WhsName, ExLocationCode = t5.LocationCode });
             dataList = await data.PaginationAsync(paging);
 
             model.TotalCount = paging.TotalCount;
