@@ -241,8 +241,9 @@ namespace SysaTro.Lib.Data.Abstractions.SqlQueryable
                 if (!(select.Arguments[i] is ParameterExpression))
                     Assign(result, select.Members[i].Name, values[i]);
                 else
-                    foreach (var property in values[i].GetType().GetProperties().Where(p => p.CanRead && p.GetValue(values[i]) != null))
-                        Assign(result, property.Name, property.GetValue(values[i]));
+                    foreach (var property in values[i].GetType().GetProperties().Where(p => p.CanRead))
+                        if (property.GetValue(values[i]) is { } value)
+                            Assign(result, property.Name, value);
             }
             return result;
         }
@@ -299,7 +300,8 @@ namespace SysaTro.Lib.Data.Abstractions.SqlQueryable
                     return base.VisitBinary(node);
                 if (IsNullLiteral(node.Left) || IsNullLiteral(node.Right))
                 {
-                    var isNull = IsNull(IsNullLiteral(node.Left) ? node.Right : node.Left);
+                    var operand = IsNullLiteral(node.Left) ? node.Right : node.Left;
+                    var isNull = IsNull(operand, Visit(operand));
                     return node.NodeType == ExpressionType.Equal ? isNull : Expression.Not(isNull);
                 }
                 var (left, right) = (Visit(node.Left), Visit(node.Right));
@@ -309,7 +311,7 @@ namespace SysaTro.Lib.Data.Abstractions.SqlQueryable
                     compare = Expression.Call(typeof(string).GetMethod(nameof(string.Equals), new[] { typeof(string), typeof(string), typeof(StringComparison) }), left, right, Expression.Constant(StringComparison.OrdinalIgnoreCase));
                     compare = node.NodeType == ExpressionType.Equal ? compare : Expression.Not(compare);
                 }
-                return Expression.AndAlso(Expression.Not(Expression.OrElse(IsNull(node.Left), IsNull(node.Right))), compare);
+                return Expression.AndAlso(Expression.Not(Expression.OrElse(IsNull(node.Left, left), IsNull(node.Right, right))), compare);
             }
 
             protected override Expression VisitMethodCall(MethodCallExpression node)
@@ -322,14 +324,18 @@ namespace SysaTro.Lib.Data.Abstractions.SqlQueryable
             }
 
             /// <summary>The operand's value, null where it reads a NULL (a null value, or a member of a missing entity).</summary>
-            internal Expression Value(Expression operand) =>
-                Expression.Condition(IsNull(operand), Expression.Constant(null), Expression.Convert(Visit(operand), typeof(object)));
+            internal Expression Value(Expression operand)
+            {
+                var visited = Visit(operand);
+                return Expression.Condition(IsNull(operand, visited), Expression.Constant(null), Expression.Convert(visited, typeof(object)));
+            }
 
-            private Expression IsNull(Expression operand)
+            /// <summary>Whether the operand reads a NULL: an entity it reads is missing, or its null-safe (visited) value is null.</summary>
+            private static Expression IsNull(Expression operand, Expression visited)
             {
                 Expression isNull = operand.Type.IsValueType && Nullable.GetUnderlyingType(operand.Type) == null
                     ? Expression.Constant(false)
-                    : Expression.ReferenceEqual(Expression.Convert(Visit(operand), typeof(object)), Expression.Constant(null));
+                    : Expression.ReferenceEqual(Expression.Convert(visited, typeof(object)), Expression.Constant(null));
                 return new Entities().Read(operand).Aggregate(isNull, (test, entity) => Expression.OrElse(Expression.ReferenceEqual(entity, Expression.Constant(null)), test));
             }
 
