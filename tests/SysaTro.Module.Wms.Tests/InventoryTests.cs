@@ -127,7 +127,7 @@ namespace SysaTro.Module.Wms.Tests
         }
 
         [Fact]
-        public async Task InventoryHold_QueryFilters_QueryAllHonoursTheExportLimit()
+        public async Task InventoryHold_QueryAndQueryAllFilter_QueryAllHonoursTheExportLimit()
         {
             var wms = new Wms();
             var admin = await wms.Account("admin");
@@ -138,6 +138,7 @@ namespace SysaTro.Module.Wms.Tests
             var hold = Assert.Single(await repository.Query(new InventoryHoldQueryModel { OnHold = 1 }));
             Assert.Equal(("H1", "admin"), (hold.InventoryHoldkey, hold.Creator));
             Assert.Equal(2, (await repository.QueryAll(new InventoryHoldQueryModel())).Count);
+            Assert.Equal("H2", Assert.Single(await repository.QueryAll(new InventoryHoldQueryModel { OnHold = 0 })).InventoryHoldkey);
             Assert.Empty(await repository.QueryAll(new InventoryHoldQueryModel { Export = { MaxCount = 1 } }));
         }
 

@@ -58,7 +58,7 @@ namespace SysaTro.Module.Wms.Tests
             var admin = await wms.Account("admin");
             var warehouse = await wms.Add(new WarehouseEntity { WhsName = "Main" });
             var area = await wms.Add(new AreaEntity { AreaName = "Dock", WhseId = warehouse.Id });
-            var z1 = await wms.Add(new ZoneEntity { ZoneCode = "Z1", ZoneName = "Cold", AreaId = area.Id, Lane = "1", CreatedBy = admin.Id });
+            var z1 = await wms.Add(new ZoneEntity { ZoneCode = "Z1", ZoneName = "Cold", AreaId = area.Id, Lane = "1", LocationCategory = "Rack", CreatedBy = admin.Id });
             var z2 = await wms.Add(new ZoneEntity { ZoneCode = "Z2", ZoneName = "Dry", AreaId = area.Id, Lane = "2" });
             await wms.Add(new LocationEntity { ZoneId = z1.Id });
             var repository = wms.Get<IZoneRepository>();
@@ -66,6 +66,7 @@ namespace SysaTro.Module.Wms.Tests
             var zone = Assert.Single(await repository.Query(new ZoneQueryModel { ZoneCode = "Cold" }));
             Assert.Equal(("Z1", "admin", "Dock", "Main"), (zone.ZoneCode, zone.Creator, zone.AreaName, zone.WhsName));
             Assert.Equal("Z2", Assert.Single(await repository.QueryAll(new ZoneQueryModel { Lane = "2" })).ZoneCode);
+            Assert.Equal("Z1", Assert.Single(await repository.QueryAll(new ZoneQueryModel { LocationCategory = "Rack" })).ZoneCode);
             Assert.True(await repository.ExistsChild(z1.Id));
             Assert.False(await repository.ExistsChild(z2.Id));
         }
@@ -144,19 +145,20 @@ namespace SysaTro.Module.Wms.Tests
         }
 
         [Fact]
-        public async Task ContainerMasterData_QueryMatchesNamePart_QueryAllMatchesWholeName()
+        public async Task ContainerMasterData_QueryAndQueryAllMatchNamePartAndSku()
         {
             var wms = new Wms();
             var admin = await wms.Account("admin");
             await wms.Add(new ContainerMasterDataEntity { ContainerCode = "C1", ContainerName = "Blue pallet", CreatedBy = admin.Id });
-            await wms.Add(new ContainerMasterDataEntity { ContainerCode = "C2", ContainerName = "Red pallet" });
+            await wms.Add(new ContainerMasterDataEntity { ContainerCode = "C2", ContainerName = "Red pallet", Sku = "SKU-2" });
             var repository = wms.Get<IContainerMasterDataRepository>();
 
             var model = new ContainerMasterDataQueryModel { ContainerName = "pallet" };
             Assert.Equal(new[] { "C2", "C1" }, (await repository.Query(model)).Select(c => c.ContainerCode));
-            Assert.Empty(await repository.QueryAll(model));
-            var blue = Assert.Single(await repository.QueryAll(new ContainerMasterDataQueryModel { ContainerName = "Blue pallet" }));
-            Assert.Equal("admin", blue.Creator);
+            var all = await repository.QueryAll(model);
+            Assert.Equal(new[] { "C2", "C1" }, all.Select(c => c.ContainerCode));
+            Assert.Equal("admin", all[1].Creator);
+            Assert.Equal("C2", Assert.Single(await repository.QueryAll(new ContainerMasterDataQueryModel { ContainerName = "pallet", Sku = "SKU-2" })).ContainerCode);
         }
 
         [Fact]
@@ -177,7 +179,7 @@ namespace SysaTro.Module.Wms.Tests
         }
 
         [Fact]
-        public async Task BarcodeInfo_QueryPagesOrExportsSelected_QueryAllHonoursTheExportLimit()
+        public async Task BarcodeInfo_QueryPagesOrExportsAll_QueryAllHonoursTheExportLimit()
         {
             var wms = new Wms();
             await wms.Add(new BarcodeInfoEntity { Lpn = "P1", IsEmpty = true });
@@ -188,7 +190,9 @@ namespace SysaTro.Module.Wms.Tests
             var page = new BarcodeInfoQueryModel { IsEmpty = true, PageSize = 1 };
             Assert.Equal("P2", Assert.Single(await repository.Query(page)).Lpn);
             Assert.Equal(2, page.TotalCount);
-            var export = new BarcodeInfoQueryModel { IsEmpty = true, PageSize = 1, IsExport = true, Export = { Mode = ExportMode.Select } };
+            var selected = new BarcodeInfoQueryModel { IsEmpty = true, PageSize = 1, IsExport = true, Export = { Mode = ExportMode.Select } };
+            Assert.Equal("P2", Assert.Single(await repository.Query(selected)).Lpn);
+            var export = new BarcodeInfoQueryModel { IsEmpty = true, PageSize = 1, IsExport = true, Export = { Mode = ExportMode.OriginalAll } };
             Assert.Equal(2, (await repository.Query(export)).Count);
             export.Export.MaxCount = 1;
             Assert.Empty(await repository.Query(export));

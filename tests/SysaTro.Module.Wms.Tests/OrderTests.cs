@@ -79,16 +79,17 @@ namespace SysaTro.Module.Wms.Tests
             await wms.Add(new ReceiptDetailEntity { ParentId = receipt.Id, ReceiptKey = "R1", Sku = "SKU-1", SkuName = "Bolt", CreatedBy = admin.Id });
             await wms.Add(new ReceiptDetailEntity { ParentId = receipt.Id, ReceiptKey = "R1", Sku = "SKU-2", SkuName = "Nut" });
             await wms.Add(new ReceiptDetailEntity { ParentId = 99, ReceiptKey = "R9", Sku = "SKU-3", SkuName = "Washer" });
+            await wms.Add(new ReceiptDetailEntity { ParentId = 99, ReceiptKey = "R9", Sku = "SKU-2", SkuName = "Nut" });
             var repository = wms.Get<IReceiptDetailRepository>();
 
             var model = new ReceiptDetailQueryModel { ParentId = receipt.Id };
             var details = await repository.Query(model);
             Assert.Equal(new[] { "SKU-2", "SKU-1" }, details.Select(d => d.Sku));
             Assert.Equal(("admin", 2L), (details[1].Creator, model.TotalCount));
-            Assert.Equal(3, (await repository.QueryAll(new ReceiptDetailQueryModel())).Count);
+            Assert.Equal(new[] { "SKU-2", "SKU-1" }, (await repository.QueryAll(new ReceiptDetailQueryModel { ParentId = receipt.Id })).Select(d => d.Sku));
 
-            var pallets = await repository.QueryDGAsync("SKU-1");
-            Assert.Equal(new[] { "PO-77|SKU-1|Bolt|", "PO-77|SKU-2|Nut|" },
+            var pallets = await repository.QueryDGAsync("SKU-2");
+            Assert.Equal(new[] { "|SKU-2|Nut|", "|SKU-3|Washer|", "PO-77|SKU-1|Bolt|", "PO-77|SKU-2|Nut|" },
                 pallets.Select(p => $"{p.OrderNo}|{p.PackCode}|{p.PackName}|{p.SreialNo}").OrderBy(p => p));
             Assert.Empty(await repository.QueryDGAsync("SKU-0"));
             Assert.Equal("Washer", Assert.Single(await repository.QueryReciptDetailAsync("SKU-3")).SkuName);
@@ -238,7 +239,7 @@ namespace SysaTro.Module.Wms.Tests
             var repository = wms.Get<ITransferDetailRepository>();
 
             Assert.Equal("admin", Assert.Single(await repository.Query(new TransferDetailQueryModel { ParentId = 1 })).Creator);
-            Assert.Equal(new[] { 2, 1 }, (await repository.QueryAll(new TransferDetailQueryModel())).Select(d => d.ParentId));
+            Assert.Equal(2, Assert.Single(await repository.QueryAll(new TransferDetailQueryModel { ParentId = 2 })).ParentId);
         }
     }
 }

@@ -73,7 +73,7 @@ namespace SysaTro.Module.Wms.Infrastructure.Repositories.SqlServer
                 ReceiptTypeDesc = t4.Name,
             });
             var data = model.IsPaging ? await query.PaginationAsync(paging) : await query.ToListAsync();
-            model.TotalCount = paging.TotalCount;
+            model.TotalCount = model.IsPaging ? paging.TotalCount : data.Count;
             return data;
         }
 

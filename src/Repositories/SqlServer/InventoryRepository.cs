@@ -114,18 +114,18 @@ namespace SysaTro.Module.Wms.Infrastructure.Repositories.SqlServer
             if (!string.IsNullOrEmpty(model.Language))
             {
                 qu.WhereIf(model.AreaId.HasValue, (x, y) => y.AreaId == model.AreaId);
-                qu.WhereIf(!string.IsNullOrEmpty(model.Area), (x, y, z, t, c) => t.AreaNumber == model.Area);
+                qu.WhereIf(!string.IsNullOrEmpty(model.Area), (x, y, z, t, c, d) => d.AreaNumber == model.Area);
                 qu.WhereIf(model.WhseId.HasValue, (x, y) => y.WarehouseCode == model.WhseId);
-                qu.WhereIf(!string.IsNullOrEmpty(model.Whse), (x, y, z, t, c) => t.Name == model.Whse);
+                qu.WhereIf(!string.IsNullOrEmpty(model.Whse), (x, y, z, t, c, d, e) => e.Name == model.Whse);
                 qu.WhereIf(model.ZoneId.HasValue, (x, y) => y.Id == model.ZoneId);
                 qu.WhereIf(!string.IsNullOrEmpty(model.Zone), (x, y, z, t, c) => y.Name == model.Zone);
             }
             else
             {
                 qu.WhereIf(model.AreaId.HasValue, (x, y) => y.AreaId == model.AreaId);
-                qu.WhereIf(!string.IsNullOrEmpty(model.Area), (x, y, z, t) => t.AreaNumber == model.Area);
+                qu.WhereIf(!string.IsNullOrEmpty(model.Area), (x, y, z, t, c, d) => d.AreaNumber == model.Area);
                 qu.WhereIf(model.WhseId.HasValue, (x, y) => y.WarehouseCode == model.WhseId);
-                qu.WhereIf(!string.IsNullOrEmpty(model.Whse), (x, y, z, t) => t.Name == model.Whse);
+                qu.WhereIf(!string.IsNullOrEmpty(model.Whse), (x, y, z, t, c, d, e) => e.Name == model.Whse);
                 qu.WhereIf(model.ZoneId.HasValue, (x, y) => y.Id == model.ZoneId);
                 qu.WhereIf(!string.IsNullOrEmpty(model.Zone), (x, y, z, t) => y.Name == model.Zone);
             }
@@ -144,7 +144,7 @@ namespace SysaTro.Module.Wms.Infrastructure.Repositories.SqlServer
             qu.WhereIf(!string.IsNullOrEmpty(model.Lottable09), (x, y, z) => x.Lottable09 == model.Lottable09);
             qu.WhereIf(!string.IsNullOrEmpty(model.Lottable10), (x, y, z) => x.Lottable10 == model.Lottable10);
             qu.WhereIf(model.QtyAvailable > 0, (x, y, z) => x.Qty - x.QtyExpected - x.QtyAllocated - x.QtyPicked - x.QtyTransfer - x.PendingMoveIn - x.ArchiveQty > model.QtyAvailable);
-            qu.WhereIf(model.QtyAvailableMin != 0, (x, y, z) => x.Qty - x.QtyExpected - x.QtyAllocated - x.QtyPicked - x.QtyTransfer - x.PendingMoveIn - x.ArchiveQty == model.QtyAvailable);
+            qu.WhereIf(model.QtyAvailableMin != 0, (x, y, z) => x.Qty - x.QtyExpected - x.QtyAllocated - x.QtyPicked - x.QtyTransfer - x.PendingMoveIn - x.ArchiveQty >= model.QtyAvailableMin);
             qu.WhereIf(model.QcFlagList?.Count > 0, t => model.QcFlagList.Contains(t.QcFlag));
             qu.WhereIf(model.HoldFlagList?.Count > 0, t => model.HoldFlagList.Contains(t.HoldFlag));
             var result = await qu.ToListAsync();
@@ -235,9 +235,9 @@ namespace SysaTro.Module.Wms.Infrastructure.Repositories.SqlServer
             });
             if (!string.IsNullOrEmpty(model.Language))
             {
-                qu.WhereIf(!string.IsNullOrEmpty(model.Whse), (x, y, z) => z.Value == model.Whse);
-                qu.WhereIf(!string.IsNullOrEmpty(model.Area), (x, y, z, t) => t.Value == model.Area);
-                qu.WhereIf(!string.IsNullOrEmpty(model.Zone), (x, y, z, t, c) => c.Value == model.Zone);
+                qu.WhereIf(!string.IsNullOrEmpty(model.Whse), (x, y, z, t, c) => c.Value == model.Whse);
+                qu.WhereIf(!string.IsNullOrEmpty(model.Area), (x, y, z) => z.Value == model.Area);
+                qu.WhereIf(!string.IsNullOrEmpty(model.Zone), (x, y, z, t) => t.Value == model.Zone);
             }
             else
             {
@@ -597,7 +597,7 @@ namespace SysaTro.Module.Wms.Infrastructure.Repositories.SqlServer
 
             result = result.Where(t => t.Qty - t.QtyExpected - t.QtyAllocated - t.QtyPicked - t.QtyTransfer - t.PendingMoveIn - t.ArchiveQty > 0);
 
-            return result.OrderBy(t => t.Lottable01).OrderBy(t => t.Lottable02).ToList();
+            return result.OrderBy(t => t.Lottable01).ThenBy(t => t.Lottable02).ToList();
         }
         public List<InventoryEntity> MatchPreAllocate(List<InventoryEntity> allInventorylist, InventoryAllocateModel model)
         {
@@ -609,7 +609,7 @@ namespace SysaTro.Module.Wms.Infrastructure.Repositories.SqlServer
 
                 result = result.Where(t => t.QtyExpected > 0);
 
-                return result.OrderBy(t => t.Lottable01).OrderBy(t => t.Lottable02).ToList();
+                return result.OrderBy(t => t.Lottable01).ThenBy(t => t.Lottable02).ToList();
 
             }
             else

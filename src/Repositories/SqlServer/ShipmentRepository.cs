@@ -97,7 +97,7 @@ namespace SysaTro.Module.Wms.Infrastructure.Repositories.SqlServer
                 dataList = await queryable.ToListAsync();
             }
 
-            model.TotalCount = paging.TotalCount;
+            model.TotalCount = model.IsPaging ? paging.TotalCount : dataList.Count;
             return dataList;
         }
 

@@ -38,7 +38,7 @@ namespace SysaTro.Module.Wms.Infrastructure.Repositories.SqlServer {
                 data = await qj.ToListAsync();
             #endregion
 
-            model.TotalCount = page.TotalCount;
+            model.TotalCount = model.IsPaging ? page.TotalCount : data.Count;
             return data;
         }
 

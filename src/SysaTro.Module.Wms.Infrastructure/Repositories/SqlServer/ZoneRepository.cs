@@ -68,6 +68,7 @@ namespace SysaTro.Module.Wms.Infrastructure.Repositories.SqlServer
                 .WhereNotNull(model.ZoneCode, m => m.ZoneCode.Contains(model.ZoneCode) || m.ZoneName.Contains(model.ZoneCode))
                 .WhereNotNull(model.ZoneType, m => m.ZoneType == model.ZoneType)
                 .WhereNotNull(model.ZoneAlias, m => m.ZoneAlias == model.ZoneAlias)
+                .WhereNotNull(model.LocationCategory, m => m.LocationCategory == model.LocationCategory)
                 .WhereNotNull(model.LocationSize, m => m.LocationSize == model.LocationSize)
                 .WhereNotNull(model.Enabled, m => m.Enabled == model.Enabled)
                 .WhereNotNull(model.Lane, m => m.Lane == model.Lane)

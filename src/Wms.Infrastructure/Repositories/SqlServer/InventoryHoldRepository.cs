@@ -44,6 +44,10 @@ namespace SysaTro.Module.Wms.Infrastructure.Repositories.SqlServer
 		{
 		
 			var query = this.Db.Find();
+			query.WhereNotNull(model.InventoryLot,m => m.InventoryLot==model.InventoryLot);
+			query.WhereNotNull(model.InventoryHoldkey,m=>m.InventoryHoldkey==model.InventoryHoldkey);
+			query.WhereNotNull(model.OnHold,m=>m.OnHold==model.OnHold);
+			query.WhereNotNull(model.Lpn,m=>m.Lpn==model.Lpn);
 			var queryableABB=query.LeftJoin<AccountEntity>((x,y)=>x.CreatedBy==y.Id);
 			queryableABB.OrderByDescending(((x, y) => x.Id));
 			queryableABB.Select((x,y)=>new {x,Creator=y.Name});

@@ -60,7 +60,7 @@ namespace SysaTro.Module.Wms.Infrastructure.Repositories.SqlServer
 
             dataQuery.Select((t1, t2)=>new {t1 });
 
-            if (model.IsExport&&model.Export.Mode==ExportMode.Select)
+            if (model.IsExport&&model.Export.Mode!=ExportMode.Select)
             {
                 model.ExportCount =await db.CountAsync();
                 if (model.IsOutOfExportCountLimit)

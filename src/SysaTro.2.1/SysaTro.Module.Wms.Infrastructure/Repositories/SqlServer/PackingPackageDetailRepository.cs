@@ -119,7 +119,7 @@ namespace SysaTro.Module.Wms.Infrastructure.Repositories.SqlServer
             {
                 list = await query.ToListAsync();
             }
-            ((QueryModel)model).TotalCount = p.TotalCount;
+            ((QueryModel)model).TotalCount = ((QueryModel)model).IsPaging ? p.TotalCount : list.Count;
             return list;
         }
     }

@@ -29,7 +29,7 @@ namespace SysaTro.Module.Wms.Infrastructure.Repositories.SqlServer
 
             if (model.IsDeletedStatus)
             {
-                sqlQuery.Where((i, a, l, z, ar, w) => false == i.IsDeleted);
+                sqlQuery.Where((i, a, l, z, ar, w) => true == i.IsDeleted);
             }
             else
             {

@@ -46,7 +46,7 @@ namespace SysaTro.Module.Wms.Infrastructure.Repositories.SqlServer
         public async Task<IList<TransferDetailEntity>> QueryAll(TransferDetailQueryModel model)
         {
             var PlanSet = Db
-                .Find()
+                .Find(m => m.ParentId == model.ParentId)
                 .LeftJoin<AccountEntity>((x, y) => x.CreatedBy == y.Id);
             PlanSet.OrderByDescending((x, y) => x.Id);
             PlanSet.Select((x, y) => new

@@ -54,7 +54,10 @@ namespace SysaTro.Module.Wms.Infrastructure.Repositories.SqlServer
             var query = this.Db.Find();
             query.WhereNotNull(model.ContainerType, m => m.ContainerType == model.ContainerType);
             query.WhereNotNull(model.ContainerCode, m => m.ContainerCode == model.ContainerCode);
-            query.WhereNotNull(model.ContainerName, m => m.ContainerName == model.ContainerName);
+            query.WhereNotNull(model.ContainerName, m => m.ContainerName.Contains(model.ContainerName));
+            query.WhereNotNull(model.Sku, m => m.Sku == model.Sku);
+            query.WhereNotNull(model.SkuGroup, m => m.SkuGroup == model.SkuGroup);
+            query.WhereNotNull(model.ProductGroup, m => m.ProductGroup.Contains(model.ProductGroup));
             query.WhereNotNull(model.Enabled, m => m.Enabled == model.Enabled);
 
             var result = query.LeftJoin<Cms.Domain.Account.AccountEntity>((x, y) => x.CreatedBy == y.Id);

@@ -40,7 +40,7 @@ namespace SysaTro.Module.Wms.Infrastructure.Repositories.SqlServer
 
         public async Task<IList<ReceiptDetailEntity>> QueryAll(ReceiptDetailQueryModel model)
         {
-            var dbSet = Db.Find();
+            var dbSet = Db.Find(m => m.ParentId == model.ParentId);
             var query = dbSet.LeftJoin<AccountEntity>((x, y) => x.CreatedBy == y.Id);
             query.OrderByDescending((x, y) => x.Id);
             query.Select((x, y) => new { x = x, Creator = y.Name });
@@ -70,7 +70,7 @@ namespace SysaTro.Module.Wms.Infrastructure.Repositories.SqlServer
                 [pm0638_wms].[dbo].[ReceiptDetail] t1
                 LEFT JOIN[pm0638_wms].[dbo].[Receipt] t2 ON t1.ReceiptKey = t2.ReceiptKey
             WHERE
-                t1.ReceiptKey = (SELECT ReceiptKey FROM[pm0638_wms].[dbo].[ReceiptDetail] WHERE Sku = @Sku)", new { Sku = sku });
+                t1.ReceiptKey IN (SELECT ReceiptKey FROM[pm0638_wms].[dbo].[ReceiptDetail] WHERE Sku = @Sku)", new { Sku = sku });
 
             return result as IList<PalletCombinationModel>;
 
