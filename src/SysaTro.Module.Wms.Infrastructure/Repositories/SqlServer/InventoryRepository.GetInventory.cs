@@ -29,7 +29,7 @@ namespace SysaTro.Module.Wms.Infrastructure.Repositories.SqlServer
             findQuery.WhereNotNull(model.Id, m => m.Id == model.Id);
             findQuery.WhereNotNull(model.WhseId, m => m.WhseId == model.WhseId);
             findQuery.WhereNotNull(model.AreaId, m => m.AreaId == model.AreaId);
-            findQuery.WhereNotNull(model.ZoneId, m => (long)m.ZoneId == model.ZoneId);
+            findQuery.WhereNotNull(model.ZoneId, m => m.ZoneId == model.ZoneId);
             findQuery.WhereNotNull(model.LocId, m => m.LocId == model.LocId);
             findQuery.WhereNotNull(model.StorerKey, m => m.StorerKey == model.StorerKey);
             findQuery.WhereNotNull(model.Sku, m => m.Sku.Contains(model.Sku));
@@ -99,10 +99,10 @@ namespace SysaTro.Module.Wms.Infrastructure.Repositories.SqlServer
                 ExWhsName = t6.WhsName
             });
 
-            if (((QueryModel)model).IsExport && ((QueryModel)model).Export.Mode == ExportMode.Client)
+            if (model.IsExport && model.Export.Mode == ExportMode.Client)
             {
                 model.ExportCount = await query.CountAsync();
-                if (((QueryModel)model).IsOutOfExportCountLimit)
+                if (model.IsOutOfExportCountLimit)
                 {
                     return new List<InventoryEntity>();
                 }
@@ -111,7 +111,7 @@ namespace SysaTro.Module.Wms.Infrastructure.Repositories.SqlServer
             }
 
             IList<InventoryEntity> list;
-            if (((QueryModel)model).IsPaging)
+            if (model.IsPaging)
             {
                 list = await query.PaginationAsync(p);
             }
@@ -119,7 +119,7 @@ namespace SysaTro.Module.Wms.Infrastructure.Repositories.SqlServer
             {
                 list = await query.ToListAsync();
             }
-            ((QueryModel)model).TotalCount = ((QueryModel)model).IsPaging ? p.TotalCount : list.Count;
+            model.TotalCount = model.IsPaging ? p.TotalCount : list.Count;
             return list;
         }
     }

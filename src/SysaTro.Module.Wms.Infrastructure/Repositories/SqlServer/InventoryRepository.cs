@@ -25,13 +25,13 @@ namespace SysaTro.Module.Wms.Infrastructure.Repositories.SqlServer
         {
             var select = this.Db.Find(forUpdate: true);
             select
-				.WhereNotNull(model.WhseId, m => (int?)m.WhseId == model.WhseId)
-				.WhereNotNull(model.AreaId, m => (int?)m.AreaId == model.AreaId)
-				.WhereNotNull(model.ZoneId, m => (long?)m.ZoneId == model.ZoneId)
-				.WhereNotNull(model.LocId, m => (long?)m.LocId == model.LocId)
+				.WhereNotNull(model.WhseId, m => m.WhseId == model.WhseId)
+				.WhereNotNull(model.AreaId, m => m.AreaId == model.AreaId)
+				.WhereNotNull(model.ZoneId, m => m.ZoneId == model.ZoneId)
+				.WhereNotNull(model.LocId, m => m.LocId == model.LocId)
 				.WhereNotNull(model.Lot, m => m.Lot == model.Lot);
 
-            if (model.QcFlag.GetValueOrDefault() != SysaTro.Module.Wms.Domain.EnumCommon.QcFlag.All)
+            if (model.QcFlag.GetValueOrDefault() != QcFlag.All)
             {
                 select.WhereNotNull(model.QcFlag, m => m.QcFlag == model.QcFlag);
             }
@@ -59,7 +59,7 @@ namespace SysaTro.Module.Wms.Infrastructure.Repositories.SqlServer
 				.LeftJoin<WarehouseEntity>((t1, t2, t3, t4, t5) => t1.WhseId == t5.Id, isNullEnable: true);
 
             joinSelect
-				.WhereIf(model.AppendAllocate, (t1, t2, t3, t4, t5) => t2.TakeUpType == SysaTro.Module.Wms.Domain.EnumCommon.TakeUpType.WholeBin || t2.TakeUpType == SysaTro.Module.Wms.Domain.EnumCommon.TakeUpType.WholeLane, (t1, t2, t3, t4, t5) => t2.TakeUpType == SysaTro.Module.Wms.Domain.EnumCommon.TakeUpType.WholeBin);
+				.WhereIf(model.AppendAllocate, (t1, t2, t3, t4, t5) => t2.TakeUpType == TakeUpType.WholeBin || t2.TakeUpType == TakeUpType.WholeLane, (t1, t2, t3, t4, t5) => t2.TakeUpType == TakeUpType.WholeBin);
 
             joinSelect
 				.OrderByDescending((t1, t2, t3, t4, t5) => new { InsideOrOutside = t2.InsideOrOutside })

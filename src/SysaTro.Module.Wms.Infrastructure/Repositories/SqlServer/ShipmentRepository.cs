@@ -145,7 +145,7 @@ namespace SysaTro.Module.Wms.Infrastructure.Repositories.SqlServer
                
             queryable.Where((t1,t2,t3) => (t2.ContainerType == EnumContainerType.整托) &&
                 t1.ShipmentType=="10"       //采购退货
-                && (t1.ShipmentStatus == EnumShipmentStatus.新建 || t1.ShipmentStatus == EnumShipmentStatus.已确认) && t1.Enabled == SysaTro.Lib.Data.Core.EnumEnabled.启用
+                && (t1.ShipmentStatus == EnumShipmentStatus.新建 || t1.ShipmentStatus == EnumShipmentStatus.已确认) && t1.Enabled == EnumEnabled.启用
                 && t1.ExecuteFlag == EnumExecuteFlag.新建);
 
             queryable.Where((t1, t2,t3) => t2.OriginalQty + t2.AdjustedQty - t2.QtypreAllocated - t2.Qtyallocated - t2.QtyPicked - t2.ShippedQty > 0m); 

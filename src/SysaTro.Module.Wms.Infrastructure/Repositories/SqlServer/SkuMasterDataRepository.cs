@@ -47,7 +47,7 @@ namespace SysaTro.Module.Wms.Infrastructure.Repositories.SqlServer
                 Creator = t2.Name
             });
 
-            if (model.IsExport && model.Export.Mode == Lib.Data.Query.ExportMode.Custom)
+            if (model.IsExport && model.Export.Mode == ExportMode.Custom)
             {
                 model.ExportCount = await dataQuery.CountAsync();
                 

@@ -46,7 +46,7 @@ namespace SysaTro.Module.Wms.Infrastructure.Repositories.SqlServer
         public Task<bool> ExistsChild(int id)
         {
             var query = Db.Find(m => m.Id == id, true);
-            return query.InnerJoin<Domain.Location.LocationEntity>((x, y) => x.SpecialFlag == y.SpecialFlag).ExistsAsync();
+            return query.InnerJoin<LocationEntity>((x, y) => x.SpecialFlag == y.SpecialFlag).ExistsAsync();
         }
     }
 }

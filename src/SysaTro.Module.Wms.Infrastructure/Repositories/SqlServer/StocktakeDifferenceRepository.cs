@@ -36,7 +36,7 @@ namespace SysaTro.Module.Wms.Infrastructure.Repositories.SqlServer
             query.WhereNotNull(model.Lpn, (m => m.Lpn.Contains(model.Lpn)));
             query.WhereNotNull(model.Ctn, (m => (m.Ctn == model.Ctn)));
             query.WhereNotNull(model.Lot, (m => (m.Lot == model.Lot)));
-            query.WhereNotNull(model.Enabled, (m => ((int?)m.Enabled == (int?)model.Enabled)));
+            query.WhereNotNull(model.Enabled, (m => (m.Enabled == model.Enabled)));
             query.WhereNotNull(model.Lottable03, (m => (m.Lottable03 == model.Lottable03)));
             query.WhereNotNull(model.Lottable04, (m => (m.Lottable04 == model.Lottable04)));
             query.WhereNotNull(model.Lottable05, (m => (m.Lottable05 == model.Lottable05)));

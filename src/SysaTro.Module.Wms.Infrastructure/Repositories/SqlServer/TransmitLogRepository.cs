@@ -53,7 +53,7 @@ namespace SysaTro.Module.Wms.Infrastructure.Repositories.SqlServer
                 x,
                 Creator = y.Name
             });
-            if (model.IsExport && model.Export.Mode == Lib.Data.Query.ExportMode.AllExcel)
+            if (model.IsExport && model.Export.Mode == ExportMode.AllExcel)
             {
                 model.ExportCount = await query.CountAsync();
                 if (model.IsOutOfExportCountLimit)
