@@ -17,8 +17,7 @@ namespace SysaTro.Module.Wms.Infrastructure
                 var descriptions = Attribute.GetCustomAttributes(field, typeof(DescriptionAttribute)).Cast<DescriptionAttribute>().ToArray();
                 if (descriptions.Length > 0)
                 {
-                    var description = descriptions[0].Description;
-                    return description;
+                    return descriptions[0].Description;
                 }
             }
 

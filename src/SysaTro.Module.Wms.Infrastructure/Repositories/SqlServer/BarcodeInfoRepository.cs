@@ -91,16 +91,15 @@ namespace SysaTro.Module.Wms.Infrastructure.Repositories.SqlServer
               .WhereNotNull(model.Status, (m) => m.Status == model.Status)
               .WhereNotNull(model.IsIgnore, (m) => m.IsIgnore == model.IsIgnore);
 
-            var dataQuery = db;
-            dataQuery.OrderByDescending<Int64>((t1) => t1.Id);
-            dataQuery.Select((t1) => new { t1 });
+            db.OrderByDescending<Int64>((t1) => t1.Id);
+            db.Select((t1) => new { t1 });
 
             model.ExportCount =await db.CountAsync();
             if (model.IsOutOfExportCountLimit)
             {
                 return new List<BarcodeInfoEntity>();
             }
-            return await dataQuery.ToListAsync();
+            return await db.ToListAsync();
         }
         #endregion. Method
     }

@@ -108,18 +108,17 @@ namespace SysaTro.Module.Wms.Infrastructure.Repositories.SqlServer
             db.WhereNotNull(model.LocationId, t => t.LocationId == model.LocationId);
             db.WhereNotNull(model.Enabled, t => t.Enabled == model.Enabled);
 
-            INetSqlQueryable<FacilityEntity> qry = db;
-            qry.OrderByDescending(t1 => t1.Id);
-            qry.Select(t1 => new { t1 });
+            db.OrderByDescending(t1 => t1.Id);
+            db.Select(t1 => new { t1 });
 
             IList<FacilityEntity> list = new List<FacilityEntity>();
-            model.ExportCount = await qry.CountAsync();
+            model.ExportCount = await db.CountAsync();
 
             if (model.IsOutOfExportCountLimit)
             {
                 return list;
             }
-            list = await qry.ToListAsync();
+            list = await db.ToListAsync();
 
             return list;
         }

@@ -49,12 +49,11 @@ namespace SysaTro.Module.Wms.Infrastructure.Repositories.SqlServer
                 .WhereNotNull(model.Sn, m => m.Sn == model.Sn)
                 .WhereNotNull(model.Enabled, m => m.Enabled == model.Enabled);
 
-            var q1 = q;
-            q1.OrderByDescending(x => x.Id);
-            q1.Select(x => new {x});
-            model.ExportCount = await q1.CountAsync();
+            q.OrderByDescending(x => x.Id);
+            q.Select(x => new {x});
+            model.ExportCount = await q.CountAsync();
             if (model.IsOutOfExportCountLimit) return new List<InventoryDetailEntity>();
-            var result = await q1.ToListAsync();
+            var result = await q.ToListAsync();
 
             return result;
         }

@@ -48,8 +48,7 @@ namespace SysaTro.Module.Wms.Infrastructure.Repositories.SqlServer
             queryable.Select((x, y) => new
                     {x, Creator = y.Name});
 
-            var exportCount = await queryable.CountAsync();
-            model.ExportCount = exportCount;
+            model.ExportCount = await queryable.CountAsync();
 
             if (model.IsOutOfExportCountLimit)
             {

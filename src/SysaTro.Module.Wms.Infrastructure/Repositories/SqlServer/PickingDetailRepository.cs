@@ -44,8 +44,7 @@ namespace SysaTro.Module.Wms.Infrastructure.Repositories.SqlServer
             query.OrderByDescending((x, y) => x.Id);
             query.Select((x, y) => new {x, Creator = y.Name});
             
-            var queryModel = model;
-            queryModel.ExportCount = await query.CountAsync();
+            model.ExportCount = await query.CountAsync();
             if (model.IsOutOfExportCountLimit)
                 return new List<PickingDetailEntity>();
 

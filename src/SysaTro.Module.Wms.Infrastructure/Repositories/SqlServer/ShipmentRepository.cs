@@ -56,8 +56,6 @@ namespace SysaTro.Module.Wms.Infrastructure.Repositories.SqlServer
                 .LeftJoin<AreaEntity>((t1,t2,t3)=>t1.AreaId == t3.Id, autoNull: true)
                 .LeftJoin<DictItemEntity>((t1,t2,t3,t4) => t1.ShipmentType == t4.Value && t4.GroupCode == "Wms" && t4.DictCode == "ShipmentType", autoNull: true);
 
-            await queryable.ToListAsync();
-
             if (model.IsFinished == true)
             {
                 queryable.WhereNotNull(model.IsFinished,

@@ -72,23 +72,17 @@ namespace SysaTro.Module.Wms.Infrastructure.Repositories.SqlServer
                 model.ExportCount = await result.CountAsync();
                 if (model.IsOutOfExportCountLimit)
                 {
-                    List<StocktakeDifferenceEntity> list = new List<StocktakeDifferenceEntity>();
-                    return list;
+                    return new List<StocktakeDifferenceEntity>();
                 }
                 else
                 {
-                    IList<StocktakeDifferenceEntity> t2 = await result.ToListAsync();
-                    IList<StocktakeDifferenceEntity> list = t2;
-                    return list;
+                    return await result.ToListAsync();
                 }
             }
             else
             {
-                IList<StocktakeDifferenceEntity> resultData = await result.PaginationAsync(paging);
-                IList<StocktakeDifferenceEntity> data = resultData;
-                resultData = null;
+                IList<StocktakeDifferenceEntity> list = await result.PaginationAsync(paging);
                 model.TotalCount = paging.TotalCount;
-                IList<StocktakeDifferenceEntity> list = data;
                 return list;
             }
         }

@@ -110,9 +110,7 @@ namespace SysaTro.Module.Wms.Infrastructure.Repositories.SqlServer
                 Creator = y.Name,
             });
 
-            QueryModel qm = model;
-            qm.ExportCount = await dbTemp.CountAsync();
-            model = (TransferQueryModel)qm;
+            model.ExportCount = await dbTemp.CountAsync();
             if (model.IsOutOfExportCountLimit)
             {
                 return new List<TransferEntity>();
