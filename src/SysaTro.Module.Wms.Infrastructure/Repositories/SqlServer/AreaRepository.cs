@@ -50,9 +50,9 @@ namespace SysaTro.Module.Wms.Infrastructure.Repositories.SqlServer
                 Creator = t2.Name,
                 WhsName = t3.WhsName,
             });
-            var db = await joinQuery.PaginationAsync(paging);
+            var list = await joinQuery.PaginationAsync(paging);
             model.TotalCount = paging.TotalCount;
-            return db;
+            return list;
         }
 
         /// <inheritdoc />
@@ -76,9 +76,9 @@ namespace SysaTro.Module.Wms.Infrastructure.Repositories.SqlServer
 
             model.ExportCount = await joinQuery.CountAsync();
             if (model.IsOutOfExportCountLimit) return new List<AreaEntity>();
-            var db = await joinQuery.ToListAsync();
+            var list = await joinQuery.ToListAsync();
 
-            return db;
+            return list;
         }
 
         /// <inheritdoc />

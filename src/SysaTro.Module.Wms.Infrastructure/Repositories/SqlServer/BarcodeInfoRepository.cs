@@ -40,8 +40,8 @@ namespace SysaTro.Module.Wms.Infrastructure.Repositories.SqlServer
         {
             var paging = model.Paging();
 
-            var db = Db.Find();
-            db.WhereNotNull(model.Id, (m) => m.Id == model.Id)
+            var query = Db.Find();
+            query.WhereNotNull(model.Id, (m) => m.Id == model.Id)
               .WhereNotNull(model.ContainerType, (m) => m.ContainerType == model.ContainerType)
               .WhereNotNull(model.Lpn, (m) => m.Lpn == model.Lpn)
               .WhereNotNull(model.IsEmpty, (m) => m.IsEmpty == model.IsEmpty) 
@@ -50,7 +50,7 @@ namespace SysaTro.Module.Wms.Infrastructure.Repositories.SqlServer
               .WhereNotNull(model.Status, (m) => m.Status == model.Status)
               .WhereNotNull(model.IsIgnore, (m) => m.IsIgnore == model.IsIgnore);
 
-            var dataQuery = db.LeftJoin<AccountEntity>((x, y)=> x.CreatedBy == y.Id);
+            var dataQuery = query.LeftJoin<AccountEntity>((x, y)=> x.CreatedBy == y.Id);
 
 
             if (!paging.OrderBy.Any())
@@ -62,7 +62,7 @@ namespace SysaTro.Module.Wms.Infrastructure.Repositories.SqlServer
 
             if (model.IsExport&&model.Export.Mode!=ExportMode.Select)
             {
-                model.ExportCount =await db.CountAsync();
+                model.ExportCount =await query.CountAsync();
                 if (model.IsOutOfExportCountLimit)
                 {
                     return new List<BarcodeInfoEntity>();
@@ -81,8 +81,8 @@ namespace SysaTro.Module.Wms.Infrastructure.Repositories.SqlServer
 
         public async Task<IList<BarcodeInfoEntity>> QueryAll(BarcodeInfoQueryModel model)
         {
-            var db = Db.Find();
-            db.WhereNotNull(model.Id, (m) => m.Id == model.Id)
+            var query = Db.Find();
+            query.WhereNotNull(model.Id, (m) => m.Id == model.Id)
               .WhereNotNull(model.ContainerType, (m) => m.ContainerType == model.ContainerType)
               .WhereNotNull(model.Lpn, (m) => m.Lpn == model.Lpn)
               .WhereNotNull(model.IsEmpty, (m) => m.IsEmpty == model.IsEmpty)
@@ -91,15 +91,15 @@ namespace SysaTro.Module.Wms.Infrastructure.Repositories.SqlServer
               .WhereNotNull(model.Status, (m) => m.Status == model.Status)
               .WhereNotNull(model.IsIgnore, (m) => m.IsIgnore == model.IsIgnore);
 
-            db.OrderByDescending<Int64>((t1) => t1.Id);
-            db.Select((t1) => new { t1 });
+            query.OrderByDescending<Int64>((t1) => t1.Id);
+            query.Select((t1) => new { t1 });
 
-            model.ExportCount =await db.CountAsync();
+            model.ExportCount =await query.CountAsync();
             if (model.IsOutOfExportCountLimit)
             {
                 return new List<BarcodeInfoEntity>();
             }
-            return await db.ToListAsync();
+            return await query.ToListAsync();
         }
         #endregion. Method
     }

@@ -101,24 +101,24 @@ namespace SysaTro.Module.Wms.Infrastructure.Repositories.SqlServer
         /// <returns>实体集合，或 null。</returns>
         public async Task<IList<FacilityEntity>> QueryAll(FacilityQueryModel model)
         {
-            INetSqlQueryable<FacilityEntity> db = Db.Find(true);
-            db.WhereNotNull(model.AreaId, t => t.AreaId == model.AreaId);
-            db.WhereNotNull(model.Lane, t => t.Lane == model.Lane);
-            db.WhereNotNull(model.FacilityType, t => t.FacilityType == model.FacilityType);
-            db.WhereNotNull(model.LocationId, t => t.LocationId == model.LocationId);
-            db.WhereNotNull(model.Enabled, t => t.Enabled == model.Enabled);
+            INetSqlQueryable<FacilityEntity> query = Db.Find(true);
+            query.WhereNotNull(model.AreaId, t => t.AreaId == model.AreaId);
+            query.WhereNotNull(model.Lane, t => t.Lane == model.Lane);
+            query.WhereNotNull(model.FacilityType, t => t.FacilityType == model.FacilityType);
+            query.WhereNotNull(model.LocationId, t => t.LocationId == model.LocationId);
+            query.WhereNotNull(model.Enabled, t => t.Enabled == model.Enabled);
 
-            db.OrderByDescending(t1 => t1.Id);
-            db.Select(t1 => new { t1 });
+            query.OrderByDescending(t1 => t1.Id);
+            query.Select(t1 => new { t1 });
 
             IList<FacilityEntity> list = new List<FacilityEntity>();
-            model.ExportCount = await db.CountAsync();
+            model.ExportCount = await query.CountAsync();
 
             if (model.IsOutOfExportCountLimit)
             {
                 return list;
             }
-            list = await db.ToListAsync();
+            list = await query.ToListAsync();
 
             return list;
         }

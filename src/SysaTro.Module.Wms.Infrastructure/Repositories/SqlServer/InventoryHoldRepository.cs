@@ -28,13 +28,13 @@ namespace SysaTro.Module.Wms.Infrastructure.Repositories.SqlServer
 			query.WhereNotNull(model.OnHold,m=>m.OnHold==model.OnHold);
 			query.WhereNotNull(model.Lpn,m=>m.Lpn==model.Lpn);
 		
-			var queryableABB=query.LeftJoin<AccountEntity>((x,y)=>x.CreatedBy==y.Id);
+			var joinQuery=query.LeftJoin<AccountEntity>((x,y)=>x.CreatedBy==y.Id);
 			if(!paging.OrderBy.Any())
 			{
-				queryableABB.OrderByDescending(((x, y) => x.Id));
+				joinQuery.OrderByDescending(((x, y) => x.Id));
 			}
-			queryableABB.Select((x,y)=>new {x,Creator=y.Name});
-			var list=await queryableABB.PaginationAsync(paging);
+			joinQuery.Select((x,y)=>new {x,Creator=y.Name});
+			var list=await joinQuery.PaginationAsync(paging);
 		
 			model.TotalCount = paging.TotalCount;
 			return list;
@@ -48,12 +48,12 @@ namespace SysaTro.Module.Wms.Infrastructure.Repositories.SqlServer
 			query.WhereNotNull(model.InventoryHoldkey,m=>m.InventoryHoldkey==model.InventoryHoldkey);
 			query.WhereNotNull(model.OnHold,m=>m.OnHold==model.OnHold);
 			query.WhereNotNull(model.Lpn,m=>m.Lpn==model.Lpn);
-			var queryableABB=query.LeftJoin<AccountEntity>((x,y)=>x.CreatedBy==y.Id);
-			queryableABB.OrderByDescending(((x, y) => x.Id));
-			queryableABB.Select((x,y)=>new {x,Creator=y.Name});
-			model.ExportCount = await queryableABB.CountAsync();
+			var joinQuery=query.LeftJoin<AccountEntity>((x,y)=>x.CreatedBy==y.Id);
+			joinQuery.OrderByDescending(((x, y) => x.Id));
+			joinQuery.Select((x,y)=>new {x,Creator=y.Name});
+			model.ExportCount = await joinQuery.CountAsync();
 		
-			return model.IsOutOfExportCountLimit ? new List<InventoryHoldEntity>() : await queryableABB.ToListAsync();
+			return model.IsOutOfExportCountLimit ? new List<InventoryHoldEntity>() : await joinQuery.ToListAsync();
 		}
     }
 }

@@ -24,7 +24,7 @@ namespace SysaTro.Module.Wms.Infrastructure.Repositories.SqlServer
     {
         public async Task<IList<InventoryEntity>> GetInventoryAsync(InventoryQueryModel model)
         {
-            var p = model.Paging();
+            var paging = model.Paging();
             var findQuery = Db.Find(true);
             findQuery.WhereNotNull(model.Id, m => m.Id == model.Id);
             findQuery.WhereNotNull(model.WhseId, m => m.WhseId == model.WhseId);
@@ -81,7 +81,7 @@ namespace SysaTro.Module.Wms.Infrastructure.Repositories.SqlServer
             {
                 query.Where((t1, t2, t3, t4, t5, t6) => t1.Mo != "");
             }
-            if (!p.OrderBy.Any())
+            if (!paging.OrderBy.Any())
             {
                 query.OrderByDescending((t1, t2, t3, t4, t5, t6) => t1.Id);
             }
@@ -113,13 +113,13 @@ namespace SysaTro.Module.Wms.Infrastructure.Repositories.SqlServer
             IList<InventoryEntity> list;
             if (model.IsPaging)
             {
-                list = await query.PaginationAsync(p);
+                list = await query.PaginationAsync(paging);
             }
             else
             {
                 list = await query.ToListAsync();
             }
-            model.TotalCount = model.IsPaging ? p.TotalCount : list.Count;
+            model.TotalCount = model.IsPaging ? paging.TotalCount : list.Count;
             return list;
         }
     }

@@ -21,24 +21,24 @@ namespace SysaTro.Module.Wms.Infrastructure.Repositories.SqlServer {
 
         public async Task<IList<PalletizeEntity>> Query(PalletizeQueryModel model) {
             var paging = model.Paging();
-            var s = Db.Find(true);
+            var query = Db.Find(true);
 
-            s.WhereNotNull(model.Id, m => m.Id == model.Id);
-            s.WhereNotNull(model.StartDate, m => m.CreatedTime >= model.StartDate.Value.Date);
-            s.WhereNotNull(model.EndDate, m => m.CreatedTime < model.EndDate.Value.AddDays(1).Date);
-            s.WhereNotNull(model.ReceiptKey, m => m.ReceiptKey == model.ReceiptKey);
-            s.WhereNotNull(model.PalletizeKey, m => m.PalletizeKey == model.PalletizeKey);
-            s.WhereNotNull(model.Lpn, m => m.Lpn == model.Lpn);
-            s.WhereNotNull(model.Enabled, m => m.Enabled == model.Enabled);
-            s.WhereNotNull(model.ParentId, m => m.ParentId == model.ParentId);
-            s.WhereNotNull(model.QuestFlag, m => m.QuestFlag == model.QuestFlag);
-            s.WhereNotNull(model.StorageFlag, m => m.StorageFlag == model.StorageFlag);
-            s.WhereNotNull(model.CrossFlag, m => m.CrossFlag == model.CrossFlag);
-            s.WhereNotNull(model.Lottable03, m => m.Lottable03 == model.Lottable03);
-            s.WhereNotNull(model.Lottable04, m => m.Lottable04 == model.Lottable04);
-            s.WhereNotNull(model.Executer, m => m.Executer == model.Executer);
+            query.WhereNotNull(model.Id, m => m.Id == model.Id);
+            query.WhereNotNull(model.StartDate, m => m.CreatedTime >= model.StartDate.Value.Date);
+            query.WhereNotNull(model.EndDate, m => m.CreatedTime < model.EndDate.Value.AddDays(1).Date);
+            query.WhereNotNull(model.ReceiptKey, m => m.ReceiptKey == model.ReceiptKey);
+            query.WhereNotNull(model.PalletizeKey, m => m.PalletizeKey == model.PalletizeKey);
+            query.WhereNotNull(model.Lpn, m => m.Lpn == model.Lpn);
+            query.WhereNotNull(model.Enabled, m => m.Enabled == model.Enabled);
+            query.WhereNotNull(model.ParentId, m => m.ParentId == model.ParentId);
+            query.WhereNotNull(model.QuestFlag, m => m.QuestFlag == model.QuestFlag);
+            query.WhereNotNull(model.StorageFlag, m => m.StorageFlag == model.StorageFlag);
+            query.WhereNotNull(model.CrossFlag, m => m.CrossFlag == model.CrossFlag);
+            query.WhereNotNull(model.Lottable03, m => m.Lottable03 == model.Lottable03);
+            query.WhereNotNull(model.Lottable04, m => m.Lottable04 == model.Lottable04);
+            query.WhereNotNull(model.Executer, m => m.Executer == model.Executer);
 
-            var result = s.LeftJoin<AccountEntity>((t1, t2) => t1.CreatedBy == t2.Id);
+            var result = query.LeftJoin<AccountEntity>((t1, t2) => t1.CreatedBy == t2.Id);
 
             if (!paging.OrderBy.Any()) {
                 result.OrderByDescending((t1, t2) => t1.Id);
@@ -49,10 +49,10 @@ namespace SysaTro.Module.Wms.Infrastructure.Repositories.SqlServer {
                 Creator = t2.Name
             });
 
-            var plt = await result.PaginationAsync(paging);
+            var list = await result.PaginationAsync(paging);
 
             model.TotalCount = paging.TotalCount;
-            return plt;
+            return list;
         }
 
 

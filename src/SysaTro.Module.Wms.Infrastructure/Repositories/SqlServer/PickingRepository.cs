@@ -102,13 +102,13 @@ namespace SysaTro.Module.Wms.Infrastructure.Repositories.SqlServer
             query.WhereNotNull(model.ShipmentKey, (t1, t2, t3) => t3.ShipmentKey == model.ShipmentKey);
 
             if (!paging.OrderBy.Any())
-                query.OrderByDescending((x, y, t1) => x.Id);
+                query.OrderByDescending((t1, t2, t3) => t1.Id);
 
-            query.Select((x, y, t1) => new
+            query.Select((t1, t2, t3) => new
             {
-                x,
-                Creator = y.Name,
-                t1.ShipmentKey
+                t1,
+                Creator = t2.Name,
+                t3.ShipmentKey
             });
 
             model.ExportCount = await query.CountAsync();

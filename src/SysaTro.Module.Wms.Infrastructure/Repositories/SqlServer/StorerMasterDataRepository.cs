@@ -16,26 +16,26 @@ namespace SysaTro.Module.Wms.Infrastructure.Repositories.SqlServer {
 
         public async Task<IList<StorerMasterDataEntity>> Query(StorerMasterDataQueryModel model) {
             Paging page = model.Paging();
-            var qr = Db.Find(true);
-            qr.WhereNotNull(model.StorerKey, m => m.StorerKey == model.StorerKey);
-            qr.WhereNotNull(model.StorerType, m => m.StorerType == model.StorerType);
-            qr.WhereNotNull(model.CompanyShortNme, m => m.CompanyShortNme.Contains(model.CompanyShortNme));
-            qr.WhereNotNull(model.StorerKey2, m => m.StorerKey2 == model.StorerKey2);
-            qr.WhereNotNull(model.CompanyShortNme2, m => m.CompanyShortNme2.Contains(model.CompanyShortNme2));
-            qr.WhereNotNull(model.Enabled, m => m.Enabled == model.Enabled);
+            var query = Db.Find(true);
+            query.WhereNotNull(model.StorerKey, m => m.StorerKey == model.StorerKey);
+            query.WhereNotNull(model.StorerType, m => m.StorerType == model.StorerType);
+            query.WhereNotNull(model.CompanyShortNme, m => m.CompanyShortNme.Contains(model.CompanyShortNme));
+            query.WhereNotNull(model.StorerKey2, m => m.StorerKey2 == model.StorerKey2);
+            query.WhereNotNull(model.CompanyShortNme2, m => m.CompanyShortNme2.Contains(model.CompanyShortNme2));
+            query.WhereNotNull(model.Enabled, m => m.Enabled == model.Enabled);
 
             IList<StorerMasterDataEntity> data;
             #region 联表查询
-            var qj = qr.LeftJoin<AccountEntity>((x, y) => x.CreatedBy == y.Id);
+            var joinQuery = query.LeftJoin<AccountEntity>((x, y) => x.CreatedBy == y.Id);
             if (!page.OrderBy.Any()) {
-                qj.OrderByDescending((x, y) => x.Id);
+                joinQuery.OrderByDescending((x, y) => x.Id);
             }
 
-            qj.Select((x, y) => new { x, Creator = y.Name });
+            joinQuery.Select((x, y) => new { x, Creator = y.Name });
             if (model.IsPaging)
-                data = await qj.PaginationAsync(page);
+                data = await joinQuery.PaginationAsync(page);
             else
-                data = await qj.ToListAsync();
+                data = await joinQuery.ToListAsync();
             #endregion
 
             model.TotalCount = model.IsPaging ? page.TotalCount : data.Count;

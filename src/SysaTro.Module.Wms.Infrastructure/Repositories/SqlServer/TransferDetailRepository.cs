@@ -19,13 +19,13 @@ namespace SysaTro.Module.Wms.Infrastructure.Repositories.SqlServer
 
         public async Task<IList<TransferDetailEntity>> Query(TransferDetailQueryModel model)
         {
-            var isPaging = model.Paging();
+            var paging = model.Paging();
 
             var querySet = Db
                 .Find(m => m.ParentId == model.ParentId)
                 .LeftJoin<AccountEntity>((x, y) => x.CreatedBy == y.Id)
                 ;
-            if (!isPaging.OrderBy.Any())
+            if (!paging.OrderBy.Any())
             {
                 querySet.OrderByDescending((x, y) => x.Id);
             }
@@ -36,27 +36,27 @@ namespace SysaTro.Module.Wms.Infrastructure.Repositories.SqlServer
                 Creator = y.Name
             });
 
-            var list = await querySet.PaginationAsync(isPaging)
+            var list = await querySet.PaginationAsync(paging)
                 .ConfigureAwait(false);
-            model.TotalCount = isPaging.TotalCount;
+            model.TotalCount = paging.TotalCount;
 
             return list;
         }
 
         public async Task<IList<TransferDetailEntity>> QueryAll(TransferDetailQueryModel model)
         {
-            var PlanSet = Db
+            var querySet = Db
                 .Find(m => m.ParentId == model.ParentId)
                 .LeftJoin<AccountEntity>((x, y) => x.CreatedBy == y.Id);
-            PlanSet.OrderByDescending((x, y) => x.Id);
-            PlanSet.Select((x, y) => new
+            querySet.OrderByDescending((x, y) => x.Id);
+            querySet.Select((x, y) => new
             {
                 x,
                 Creator = y.Name
             });
 
             // 检测导出量
-            model.ExportCount = await PlanSet.CountAsync()
+            model.ExportCount = await querySet.CountAsync()
                 .ConfigureAwait(false);
 
             //已超出导出上限，结束导出操作
@@ -65,7 +65,7 @@ namespace SysaTro.Module.Wms.Infrastructure.Repositories.SqlServer
                 return new List<TransferDetailEntity>();
             }
 
-            var list = await PlanSet.ToListAsync().ConfigureAwait(false);
+            var list = await querySet.ToListAsync().ConfigureAwait(false);
 
             return list;
         }

@@ -36,7 +36,7 @@ namespace SysaTro.Module.Wms.Infrastructure.Repositories.SqlServer
         public async Task<IList<TransferEntity>> Query(TransferQueryModel model)
         {
             Paging paging = model.Paging();
-            var db = this.Db.Find(true)
+            var query = this.Db.Find(true)
                 .WhereNotNull(model.Id, m => m.Id == model.Id)
                 .WhereNotNull(model.TransferKey, m => m.TransferKey == model.TransferKey)
                 .WhereNotNull(model.TransferStatus, m => m.TransferStatus == model.TransferStatus)
@@ -50,30 +50,30 @@ namespace SysaTro.Module.Wms.Infrastructure.Repositories.SqlServer
                 .WhereNotNull(model.StartDate, m => m.CreatedTime >= model.StartDate.Value.Date)
                 .WhereNotNull(model.EndDate, m => m.CreatedTime < model.EndDate.Value.AddDays(1).Date);
 
-            var dbTemp = db.LeftJoin<AccountEntity>((t1, t2) => t1.CreatedBy == t2.Id).LeftJoin<DictItemEntity>((t1, t2, t3) => t1.TransferType == t3.Value && t3.GroupCode == "Wms" && t3.DictCode == "TransferType");
+            var joinQuery = query.LeftJoin<AccountEntity>((t1, t2) => t1.CreatedBy == t2.Id).LeftJoin<DictItemEntity>((t1, t2, t3) => t1.TransferType == t3.Value && t3.GroupCode == "Wms" && t3.DictCode == "TransferType");
 
             if (model.IsFinished.GetValueOrDefault())
             {
-                dbTemp.WhereNotNull(model.IsFinished, (t1, t2, t3) => t1.TransferStatus == EnumTransferStatus.Finished || t1.TransferStatus == EnumTransferStatus.Closed || t1.TransferStatus == EnumTransferStatus.Submitted);
+                joinQuery.WhereNotNull(model.IsFinished, (t1, t2, t3) => t1.TransferStatus == EnumTransferStatus.Finished || t1.TransferStatus == EnumTransferStatus.Closed || t1.TransferStatus == EnumTransferStatus.Submitted);
             }
             else
             {
-                dbTemp.WhereNotNull(model.IsFinished, (t1, t2, t3) => t1.TransferStatus == EnumTransferStatus.Created || t1.TransferStatus == EnumTransferStatus.WaitPicking || t1.TransferStatus == EnumTransferStatus.Picking || t1.TransferStatus == EnumTransferStatus.Picked);
+                joinQuery.WhereNotNull(model.IsFinished, (t1, t2, t3) => t1.TransferStatus == EnumTransferStatus.Created || t1.TransferStatus == EnumTransferStatus.WaitPicking || t1.TransferStatus == EnumTransferStatus.Picking || t1.TransferStatus == EnumTransferStatus.Picked);
             }
 
             if (!paging.OrderBy.Any())
             {
-                dbTemp.OrderByDescending((t1, t2, t3) => t1.Id);
+                joinQuery.OrderByDescending((t1, t2, t3) => t1.Id);
             }
 
-            dbTemp.Select((t1, t2, t3) => new
+            joinQuery.Select((t1, t2, t3) => new
             {
                 t1,
                 Creator = t2.Name,
                 TransferTypeDesc = t3.Name
             });
 
-            IList<TransferEntity> list = await dbTemp.PaginationAsync(paging);
+            IList<TransferEntity> list = await joinQuery.PaginationAsync(paging);
 
             model.TotalCount = paging.TotalCount;
             return list;
@@ -86,7 +86,7 @@ namespace SysaTro.Module.Wms.Infrastructure.Repositories.SqlServer
         /// <returns>调拨单列表。</returns>
         public async Task<IList<TransferEntity>> QueryAll(TransferQueryModel model)
         {
-            var db = this.Db.Find(true)
+            var query = this.Db.Find(true)
                 .WhereNotNull(model.Id, m => m.Id == model.Id)
                 .WhereNotNull(model.TransferKey, m => m.TransferKey == model.TransferKey)
                 .WhereNotNull(model.TransferStatus, m => m.TransferStatus == model.TransferStatus)
@@ -100,23 +100,23 @@ namespace SysaTro.Module.Wms.Infrastructure.Repositories.SqlServer
                 .WhereNotNull(model.StartDate, m => m.CreatedTime >= model.StartDate.Value.Date)
                 .WhereNotNull(model.EndDate, m => m.CreatedTime < model.EndDate.Value.AddDays(1).Date);
 
-            var dbTemp = db.LeftJoin<AccountEntity>((x, y) => x.CreatedBy == y.Id);
+            var joinQuery = query.LeftJoin<AccountEntity>((x, y) => x.CreatedBy == y.Id);
 
-            dbTemp.OrderByDescending((x, y) => x.Id);
+            joinQuery.OrderByDescending((x, y) => x.Id);
 
-            dbTemp.Select((x, y) => new
+            joinQuery.Select((x, y) => new
             {
                 x,
                 Creator = y.Name,
             });
 
-            model.ExportCount = await dbTemp.CountAsync();
+            model.ExportCount = await joinQuery.CountAsync();
             if (model.IsOutOfExportCountLimit)
             {
                 return new List<TransferEntity>();
             }
 
-            IList<TransferEntity> list = await dbTemp.ToListAsync();
+            IList<TransferEntity> list = await joinQuery.ToListAsync();
             return list;
         }
     }

@@ -43,12 +43,12 @@ namespace SysaTro.Module.Wms.Infrastructure.Repositories.SqlServer
             query.WhereNotNull(model.Udf, m => m.Udf1.Contains(model.Udf) || m.Udf2.Contains(model.Udf) || m.Udf3.Contains(model.Udf));
             query.WhereNotNull(model.SyncFlag, m => m.SyncFlag == model.SyncFlag);
 
-            var db = query.LeftJoin<AccountEntity>((x, y) => x.CreatedBy == y.Id);
+            var joinQuery = query.LeftJoin<AccountEntity>((x, y) => x.CreatedBy == y.Id);
             if (!paging.OrderBy.Any())
             {
-                db.OrderByDescending((x, y) => x.Id);
+                joinQuery.OrderByDescending((x, y) => x.Id);
             }
-            db.Select((x, y) => new
+            joinQuery.Select((x, y) => new
             {
                 x,
                 Creator = y.Name
@@ -60,10 +60,10 @@ namespace SysaTro.Module.Wms.Infrastructure.Repositories.SqlServer
                 {
                     return new List<TransmitLogEntity>();
                 }
-                var results = await db.ToListAsync();
+                var results = await joinQuery.ToListAsync();
                 return results;
             }
-            var list = await db.PaginationAsync(paging);
+            var list = await joinQuery.PaginationAsync(paging);
             model.TotalCount = paging.TotalCount;
             return list;
         }
@@ -72,19 +72,19 @@ namespace SysaTro.Module.Wms.Infrastructure.Repositories.SqlServer
         {
             var query = Db.Find();
             query.WhereNotNull(model.TransmitLogId, m => m.TransmitLogId == model.TransmitLogId);
-            var db = query.LeftJoin<AccountEntity>((x, y) => x.CreatedBy == y.Id);
-            db.OrderByDescending((x, y) => x.Id);
-            db.Select((x, y) => new
+            var joinQuery = query.LeftJoin<AccountEntity>((x, y) => x.CreatedBy == y.Id);
+            joinQuery.OrderByDescending((x, y) => x.Id);
+            joinQuery.Select((x, y) => new
             {
                 x,
                 Creator = y.Name
             });
-            model.ExportCount = await db.CountAsync();
+            model.ExportCount = await joinQuery.CountAsync();
             if (model.IsOutOfExportCountLimit)
             {
                 return new List<TransmitLogEntity>();
             }
-            var results = await db.ToListAsync();
+            var results = await joinQuery.ToListAsync();
             return results;
         }
 

@@ -22,14 +22,14 @@ namespace SysaTro.Module.Wms.Infrastructure.Repositories.SqlServer
         public async Task<IList<WarehouseEntity>> Query(WarehouseQueryModel model)
         {
             var pagination = model.Paging();
-            var res = Db.Find()
+            var query = Db.Find()
                 .WhereNotNull(model.WhsCode, m => m.WhsCode.Contains(model.WhsCode) || m.WhsName.Contains(model.WhsCode))
                 .WhereNotNull(model.Enabled, m => m.Enabled == (EcEnabled?)model.Enabled)
                 .LeftJoin<AccountEntity>((x, y) => x.CreatedBy == y.Id);
             if(!pagination.OrderBy.Any())
-                res.OrderByDescending((t1, t2) => t1.Id);
-            res.Select((t1, t2) => new {t1, Creator = t2.Name});
-            var list = await res.PaginationAsync(pagination);
+                query.OrderByDescending((t1, t2) => t1.Id);
+            query.Select((t1, t2) => new {t1, Creator = t2.Name});
+            var list = await query.PaginationAsync(pagination);
 
             model.TotalCount = pagination.TotalCount;
             return list;
@@ -37,19 +37,19 @@ namespace SysaTro.Module.Wms.Infrastructure.Repositories.SqlServer
 
         public async Task<IList<WarehouseEntity>> QueryAll(WarehouseQueryModel model)
         {
-            var database = Db.Find()
+            var query = Db.Find()
                 .WhereNotNull(model.WhsCode, m => m.WhsCode.Contains(model.WhsCode) || m.WhsName.Contains(model.WhsCode))
                 .WhereNotNull(model.Enabled, m => m.Enabled == (EcEnabled?)model.Enabled)
                 .LeftJoin<AccountEntity>((x, y) => x.CreatedBy == y.Id)
                 .OrderByDescending((t1, t2) => t1.Id);
-            database.Select((t1, t2) => new {t1, Creator = t2.Name});
-            model.ExportCount = await database.CountAsync();
+            query.Select((t1, t2) => new {t1, Creator = t2.Name});
+            model.ExportCount = await query.CountAsync();
             
             if (model.IsOutOfExportCountLimit) return new List<WarehouseEntity>();
         
-            var res = await database.ToListAsync();
+            var list = await query.ToListAsync();
       
-            return res;
+            return list;
         }
 
         public Task<bool> ExistsChild(int id)
